@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class DroneCameraShading : MonoBehaviour
+{
+    public Material mat;
+    float _lastUpdateTime;
+    RenderTexture _lastTextureSource;
+
+    void OnRenderImage(RenderTexture source, RenderTexture destination)
+    {
+        // slightly stutter the displayed frame every second to simulate graphics rendered on hardware
+        // significantly slower than the processor.
+        if (Time.time - _lastUpdateTime > 1)
+        {
+            _lastTextureSource = source;
+            _lastUpdateTime = Time.time;
+        }
+        var controller = DroneController.active;
+        if (controller != null)
+        {
+            // The camera class drives the shader's colour and noise levels through the active
+            // drone.
+            mat.SetFloat("_Colorfulness", controller.colorfulness);
+            mat.SetFloat("_BlackNoise", controller.darkness);
+        }
+        Graphics.Blit(_lastTextureSource, destination, mat);
+    }
+}

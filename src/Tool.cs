@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public enum CPUClass { Basic, Advanced }
+public enum CameraClass { Single, BlackWhite, Color }
+public enum GameView { DroneCreation, WarpSelection, DroneControl }
