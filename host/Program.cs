@@ -17,13 +17,13 @@ Scene.Build();
 string shown = null;
 for (int frame = 0; ; frame++)
 {
+    Engine.Frame(1 / 60f);
+    if (Scene.Shown() != shown) Print(shown = Scene.Shown());
     if (frame % Scene.LineGap == 0)
     {
         if (lines.TryDequeue(out var line)) Scene.Hand(line);
         else if (Volatile.Read(ref ended) && Scene.Idle()) break;
     }
-    Engine.Frame(1 / 60f);
-    if (Scene.Shown() != shown) Print(shown = Scene.Shown());
     Thread.Sleep(1000 / 60);
 }
 Print(shown);
