@@ -31,8 +31,9 @@ public class ParseInput : MonoBehaviour
 
     void Parse(string input)
     {
-        // Splits on single spaces; empty pieces from repeated spaces land on the empty case.
-        string[] commands = input.Split(' ');
+        // Splits on single spaces; empty pieces from repeated spaces land on the empty case. The
+        // phrase "what do i do" typed alone is kept whole, so that it reaches the help case.
+        string[] commands = input.ToLower() == "what do i do" ? new[] { input } : input.Split(' ');
         for (int i = 0; i < commands.Length; i++)
         {
             switch (commands[i].ToLower())
@@ -79,6 +80,9 @@ public class ParseInput : MonoBehaviour
                 case "eat":
                     DroneController.active.Enqueue(new Process());
                     break;
+                case "inspect":
+                    DroneController.active.Enqueue(new Inspect());
+                    break;
                 case "stop":
                     DroneController.active.StopAction();
                     break;
@@ -86,13 +90,13 @@ public class ParseInput : MonoBehaviour
                 case "help":
                 case "assist":
                 case "assistance":
-                // This phrase contains spaces, so after splitting it can never match.
                 case "what do i do":
                     OutputController.instance.Log("COMMAND        | COST" + "\r\n" +
 "fd [distance]  | 1kJ" + "\r\n" +
 "rt / lt        | 1kJ" + "\r\n" +
 "pickup         | 10kJ" + "\r\n" +
 "process        | 20kJ" + "\r\n" +
+"inspect        | 10kJ" + "\r\n" +
 "stop           | 0kJ" + "\r\n" +
 "h              | 0kJ"
 , OutputController.MessageType.Output);

@@ -118,6 +118,27 @@ public class GameTests
         Assert.EndsWith("Unknown Command: xyz. Input 'h' to receive assistance.</color>", Log);
     }
 
+    [Fact]
+    public void InspectNamesTheBaryonHeldOrFailsAndRefunds()
+    {
+        Create("/Grabbers");
+        Play("fd 1", "inspect");
+        Assert.EndsWith("No baryons held.</color>", Log);
+        Assert.Equal(29, Drone.joules);
+        Play("pickup", "inspect");
+        Assert.EndsWith(">Loose Baryon(Clone)</color>", Log);
+        Assert.Equal(29 - 5 - 10, Drone.joules);
+    }
+
+    [Fact]
+    public void WhatDoIDoTypedAloneShowsTheHelp()
+    {
+        Create();
+        Type("what do i do");
+        Assert.Contains("inspect        | 10kJ", Log);
+        Assert.DoesNotContain("Unknown Command", Log);
+    }
+
     [Theory]
     [InlineData("/Advanced", true)]
     [InlineData("/Basic", false)]
