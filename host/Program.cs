@@ -18,7 +18,8 @@ string shown = null;
 for (int frame = 0; ; frame++)
 {
     Engine.Frame(1 / 60f);
-    if (Scene.Shown() != shown) Print(shown = Scene.Shown());
+    var text = Scene.Shown();
+    if (text != shown) Print(shown = text);
     if (frame % Scene.LineGap == 0)
     {
         if (lines.TryDequeue(out var line)) Scene.Hand(line);
