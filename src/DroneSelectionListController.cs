@@ -19,11 +19,12 @@ public class DroneSelectionListController : MonoBehaviour
         if (entries.Count == Game.instance.drones.Count) return;
         if (entries.Count > Game.instance.drones.Count)
         {
-            foreach (var e in entries)
+            foreach (var e in entries.ToList())
             {
                 if (!Game.instance.drones.Contains(e.dc))
                 {
                     Destroy(e.gameObject);
+                    entries.Remove(e);
                 }
             }
         }

@@ -154,7 +154,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TheDroneListSelectsAClickedRowUnlessItsDroneHasNoJoules()
+    public void TheDroneListFollowsTheDronesAndSelectsAClickedRowUnlessItsDroneHasNoJoules()
     {
         var first = Create();
         Type("/NewDrone");
@@ -165,6 +165,10 @@ public class GameTests
         Assert.Equal(Color.gray, rows[1].GetComponent<Text>().color);
         Type("/select 1", "/select 2");
         Assert.Same(first, DroneController.active);
+        Game.instance.drones.Remove(empty);
+        Type("/NewDrone");
+        var added = Create();
+        Assert.Equal(new[] { first, added }, Object.FindObjectsOfType<DroneSelectionController>().Select(r => r.dc));
     }
 
     [Fact]
