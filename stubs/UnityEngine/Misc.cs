@@ -40,12 +40,18 @@ namespace UnityEngine
         public float GetFloat(string name) => floats.GetValueOrDefault(name);
     }
 
-    public class RenderTexture : Object { }
+    public class RenderTexture : Object
+    {
+        public RenderTexture() { }
+        /// <summary>A new texture of the same kind; the contents are not copied.</summary>
+        public RenderTexture(RenderTexture textureToCopy) { }
+    }
 
     /// <summary>The renderer draws nothing.</summary>
     public static class Graphics
     {
         public static void Blit(RenderTexture source, RenderTexture dest, Material mat) { }
+        public static void Blit(RenderTexture source, RenderTexture dest) { }
     }
 
     public class WaitForEndOfFrame { }
