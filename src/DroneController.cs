@@ -77,9 +77,9 @@ public class DroneController : MonoBehaviour
             {
                 _holding.transform.SetParent(World.currentInstance.transform);
             }
+            _holding = value;
             if(value != null)
             {
-                _holding = value;
                 value.transform.SetParent(this.transform);
             }
         }
