@@ -30,12 +30,16 @@ public class DroneSelectionController : MonoBehaviour
             worldName = world.name;
         }
         text.text = dc.name + "|" + worldName + "|" + dc.joules + "kJ";
-        // A drone with no energy gets its button turned off; nothing here turns it back on.
+        // A drone with no energy gets its button turned off, and back on once it has energy again.
         if (dc.joules <= 0)
         {
             button.enabled = false;
             text.color = Color.gray;
         }
-        else text.color = Color.white;
+        else
+        {
+            button.enabled = true;
+            text.color = Color.white;
+        }
     }
 }
