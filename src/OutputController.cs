@@ -40,11 +40,11 @@ public class OutputController : MonoBehaviour
                 color = "#00ff00ff";
                 break;
         }
-        // Once the count passes maxLines, the oldest line is cut at the first newline.
+        // Once the count passes maxLines, the oldest message is cut at the newline that starts the next.
         currentLines++;
         if (currentLines > maxLines)
         {
-            var idx = textField.text.IndexOf(Environment.NewLine);
+            var idx = textField.text.IndexOf(Environment.NewLine + "<color=");
             textField.text = textField.text.Substring(idx + Environment.NewLine.Length);
             currentLines--;
         }
