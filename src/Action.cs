@@ -120,6 +120,7 @@ public class Pickup : Action
         }
         OutputController.instance.Log("now holding " + inter.name, OutputController.MessageType.Output);
         dc.holding = inter;
+        World.currentInstance.interactableMap[World.GetIndex(pos)] = null;
         dc.FinishAction();
     }
 }
