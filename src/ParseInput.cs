@@ -49,7 +49,7 @@ public class ParseInput : MonoBehaviour
                     {
                         // A missing or non-numeric argument falls back to 1 metre and is left to
                         // be parsed as a command.
-                        dist = float.Parse(commands[i + 1]);
+                        dist = float.Parse(commands[i + 1], System.Globalization.CultureInfo.InvariantCulture);
                         i++;
                     }
                     catch (Exception)
