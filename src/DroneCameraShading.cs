@@ -8,16 +8,16 @@ public class DroneCameraShading : MonoBehaviour
 
     void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
+        var controller = DroneController.active;
         // slightly stutter the displayed frame every second to simulate graphics rendered on hardware
         // significantly slower than the processor. Only a stuttering camera class keeps a frame; the
         // source is released after this call, so the kept frame is a copy.
-        if (Time.time - _lastUpdateTime > 1 || (DroneController.active != null && !DroneController.active.stutteredRender))
+        if (Time.time - _lastUpdateTime > 1 || (controller != null && !controller.stutteredRender))
         {
             if (_lastTextureSource == null) _lastTextureSource = new RenderTexture(source);
             Graphics.Blit(source, _lastTextureSource);
             _lastUpdateTime = Time.time;
         }
-        var controller = DroneController.active;
         if (controller != null)
         {
             // The camera class drives the shader's colour and noise levels through the active
