@@ -40,7 +40,7 @@ public class DroneSelectionListController : MonoBehaviour
                     entries.Add(entContr);
                     go.transform.SetParent(this.transform);
                     go.SetActive(true);
-                    RectTransform rt = (RectTransform)go.GetComponent<RectTransform>();
+                    RectTransform rt = go.GetComponent<RectTransform>();
                     // Swaps horizontal offsets when reparenting leaves them inverted, keeping a
                     // positive width.
                     if (rt.offsetMax.x < rt.offsetMin.x)

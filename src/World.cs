@@ -94,13 +94,13 @@ public class World : MonoBehaviour
             if (tile < tileset.tiles.Count())
             {
                 var tilePrefab = tileset.tiles[tile];
-                GameObject go = GameObject.Instantiate(tilePrefab, new Vector3(x, 0, y), Quaternion.identity) as GameObject;
+                GameObject go = GameObject.Instantiate(tilePrefab, new Vector3(x, 0, y), Quaternion.identity);
                 go.transform.SetParent(this.transform);
             }
             if (deco < tileset.decoration.Count())
             {
                 var tilePrefab = tileset.decoration[deco];
-                var go = GameObject.Instantiate(tilePrefab, new Vector3(x, 0, y), Quaternion.Euler(0, rotation, 0)) as GameObject;
+                var go = GameObject.Instantiate(tilePrefab, new Vector3(x, 0, y), Quaternion.Euler(0, rotation, 0));
                 go.transform.SetParent(this.transform);
             }
         }
