@@ -110,9 +110,9 @@ public class DroneController : MonoBehaviour
 
     public static DroneController Create(GameObject prefab, string name, CameraClass camClass, CPUClass cpu, Tool tool, int batteryCapacity, int batteryFill)
     {
-        var dcNew = GameObject.Instantiate(prefab);
-        dcNew.name = name;
-        var dc = dcNew.GetComponentInChildren<DroneController>();
+        var droneObject = GameObject.Instantiate(prefab);
+        droneObject.name = name;
+        var dc = droneObject.GetComponentInChildren<DroneController>();
         dc.camClass = camClass;
         dc.cpu = cpu;
         dc.tool = tool;

@@ -8,8 +8,8 @@ public class GentleSpin : MonoBehaviour
     {
         var delta = speed * Time.deltaTime;
         // Edits the Euler y angle, leaving x and z tilt intact.
-        Vector3 a = transform.rotation.eulerAngles;
-        a.y += delta;
-        transform.rotation = Quaternion.Euler(a);
+        Vector3 angles = transform.rotation.eulerAngles;
+        angles.y += delta;
+        transform.rotation = Quaternion.Euler(angles);
     }
 }

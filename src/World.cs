@@ -99,8 +99,8 @@ public class World : MonoBehaviour
             }
             if (deco < tileset.decoration.Count())
             {
-                var tilePrefab = tileset.decoration[deco];
-                var go = GameObject.Instantiate(tilePrefab, new Vector3(x, 0, y), Quaternion.Euler(0, rotation, 0));
+                var decorationPrefab = tileset.decoration[deco];
+                var go = GameObject.Instantiate(decorationPrefab, new Vector3(x, 0, y), Quaternion.Euler(0, rotation, 0));
                 go.transform.SetParent(this.transform);
             }
         }
