@@ -166,8 +166,7 @@ public class Inspect : Action
             dc.FailAction(this, "No baryons held.");
             yield break;
         }
-        Interactible held = dc.holding;
-        OutputController.instance.Log(held.name, OutputController.MessageType.Output);
+        OutputController.instance.Log(dc.holding.name, OutputController.MessageType.Output);
         dc.FinishAction();
     }
 }

@@ -25,8 +25,7 @@ public class Game : MonoBehaviour
         currentView = GameView.DroneControl;
         // Selecting a drone switches the current world to the drone's slot, which builds it if
         // needed.
-        var index = World.GetWorldIndex(currentDrone.transform.position);
-        World.currentWorldIndex = index;
+        World.currentWorldIndex = World.GetWorldIndex(currentDrone.transform.position);
         mainCamera.SetActive(true);
         mainCamera.transform.SetParent(World.currentInstance.transform);
         // The camera sits at a fixed offset inside the current world's transform.
